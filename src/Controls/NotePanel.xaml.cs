@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Player.Controls {
+/// <summary>
+/// Interaction logic for NotePanel.xaml
+/// </summary>
+public partial class NotePanel : UserControl {
+     public NotePanel() {
+          InitializeComponent();
+     }
+
+     /// <summary>
+     /// Tag has to hold the MainWindow. Any other value makes Save do nothing.
+     /// </summary>
+     private void SaveButton_Click(object sender, RoutedEventArgs e) {
+          MainWindow mainWindow = Tag as MainWindow;
+          if (mainWindow != null) {
+               mainWindow.HideAnswerFeedback();
+          }
+     }
+}
+}
