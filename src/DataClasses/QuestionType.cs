@@ -1,0 +1,11 @@
+namespace Player.DataClasses {
+/// <summary>
+/// SingleChoice shows check boxes and MultipleChoice shows radio buttons; FreeText takes typed text.
+/// </summary>
+public enum QuestionType {
+     None,
+     SingleChoice,
+     MultipleChoice,
+     FreeText
+}
+}
