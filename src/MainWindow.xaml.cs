@@ -51,8 +51,8 @@ namespace Player {
 
         private void Window_Loaded(object sender, RoutedEventArgs e) {
             // Load app properties
-            CurrentApp.timerOnStop.Interval = new TimeSpan(0, 0, 1);
-            CurrentApp.timerOnStop.Tick += timerOnStop_Tick;
+            CurrentApp.RefreshTimer.Interval = new TimeSpan(0, 0, 1);
+            CurrentApp.RefreshTimer.Tick += timerOnStop_Tick;
             HideOverlays();
             loadingPanel.LabelText.Text = Properties.Resources.Text_LoaginExam;
 
@@ -113,10 +113,10 @@ namespace Player {
             LicenseValidator lkm = new LicenseValidator();
             if ("" == lkm.Licensee)
             {
-                TimeSpan ts = DateTime.Now - CurrentApp.GetAppStartupTime();
+                TimeSpan ts = DateTime.Now - CurrentApp.GetInstallDate();
                 if (0 <= ts.Days)
                 {
-                    new DialogActivationNeeded {
+                    new PromptWindow {
                         Owner = this
                     }.ShowDialog();
                     lkm = new LicenseValidator();
@@ -126,7 +126,7 @@ namespace Player {
                         retakeExamButton.HoverRectangle.Visibility = Visibility.Collapsed;
                         activateButton.Visibility = Visibility.Visible;
                         activateButton.HoverRectangle.Visibility = Visibility.Visible;
-                        CurrentApp.TimeLeft = 5;
+                        CurrentApp.ActivationStatus = 5;
                     }
                     else
                         activateButton.Visibility = Visibility.Collapsed;
@@ -135,9 +135,9 @@ namespace Player {
             else
                 activateButton.Visibility = Visibility.Collapsed;
 
-            if (File.Exists(CurrentApp.CmdLinePassedExamPath))
+            if (File.Exists(CurrentApp.CommandLine))
             {
-                CurrentApp.PlayerTestPlaer.OpenExam(CurrentApp.CmdLinePassedExamPath);
+                CurrentApp.SessionState.OpenExam(CurrentApp.CommandLine);
             }
             else
             {
@@ -146,8 +146,8 @@ namespace Player {
                  ofd.Filter = Helpers.DecryptString("h1vQ0mGo53y5mNpgftLv5Q==") + ")" + Helpers.DecryptString("CwDcQrZZlh4=");
                  if (ofd.ShowDialog().GetValueOrDefault())
                  {
-                     CurrentApp.CmdLinePassedExamPath = ofd.FileName;
-                     CurrentApp.PlayerTestPlaer.OpenExam(CurrentApp.CmdLinePassedExamPath);
+                     CurrentApp.CommandLine = ofd.FileName;
+                     CurrentApp.SessionState.OpenExam(CurrentApp.CommandLine);
                  }
                  else
                      Close();
@@ -172,8 +172,8 @@ namespace Player {
         public void LoadExam() {
             hideLoading();
             HookKeyboardInierceptor();
-            Title = ("" != CurrentApp.LoadedTest.number.Trim() ? CurrentApp.LoadedTest.number + Helpers.DecryptString("bJfqit/F66Q=") : "") + CurrentApp.LoadedTest.name;
-            if ("" != CurrentApp.LoadedTest.shortDescription) {
+            Title = ("" != CurrentApp.UserData.number.Trim() ? CurrentApp.UserData.number + Helpers.DecryptString("bJfqit/F66Q=") : "") + CurrentApp.UserData.name;
+            if ("" != CurrentApp.UserData.shortDescription) {
                 showDescription();
             }
             else {
@@ -183,10 +183,10 @@ namespace Player {
 
         private void showDescription() {
             explanationBorder.Visibility = Visibility.Visible;
-            if (CurrentApp.LoadedTest.testType == TestType.Practice) {
-                Helpers.LoadRichContent(introText, CurrentApp.LoadedTest.description, null);
+            if (CurrentApp.UserData.testType == TestType.Practice) {
+                Helpers.LoadRichContent(introText, CurrentApp.UserData.description, null);
             } else {
-                Helpers.LoadRichContent(introText, Helpers.ConvertToHtmlFragment(CurrentApp.LoadedTest.description), DataFormats.Xaml);
+                Helpers.LoadRichContent(introText, Helpers.ConvertToHtmlFragment(CurrentApp.UserData.description), DataFormats.Xaml);
                 RichTextBoxInserter(introText);
             }
         }
@@ -201,9 +201,9 @@ namespace Player {
 
         private void showExamList() {
             sectionPanel.Visibility = Visibility.Visible;
-            sectionPanel.ExamComboBox.ItemsSource = CurrentApp.LoadedTest.exams;
+            sectionPanel.ExamComboBox.ItemsSource = CurrentApp.UserData.exams;
             sectionPanel.ExamComboBox.SelectedIndex = 0;
-            sectionPanel.SectionListBox.ItemsSource = CurrentApp.LoadedTest.sections;
+            sectionPanel.SectionListBox.ItemsSource = CurrentApp.UserData.sections;
         }
 
         private void autoUpdateCheckThread_DoWork(object sender, DoWorkEventArgs e) {
@@ -289,16 +289,16 @@ namespace Player {
             retakeExamButton.Visibility = Visibility.Collapsed;
             examResultPanel.Visibility = Visibility.Collapsed;
             questionListBorder.Visibility = Visibility.Collapsed;
-            foreach (var question in CurrentApp.Questions) {
+            foreach (var question in CurrentApp.PrimaryItems) {
                 question.userAnswer = "";
                 question.number = "";
                 question.result = "";
                 question.isMarked = false;
             }
             loadExam(0);
-            if (0 < CurrentApp.LoadedTest.timeLimitMinutes) {
-                examTimer.RemainingSeconds = CurrentApp.LoadedTest.timeLimitMinutes * 60;
-                CurrentApp.timerOnStop.Start();
+            if (0 < CurrentApp.UserData.timeLimitMinutes) {
+                examTimer.RemainingSeconds = CurrentApp.UserData.timeLimitMinutes * 60;
+                CurrentApp.RefreshTimer.Start();
             }
         }
 
@@ -341,16 +341,16 @@ namespace Player {
         private void restoreNextQuestion() {
             if (_currentQuestion != null) {
                 captureCurrentQuestion();
-                int idx = CurrentApp.Questions.IndexOf(_currentQuestion) + 1;
-                if (idx < CurrentApp.Questions.Count) {
-                    _currentQuestion = CurrentApp.Questions[idx];
+                int idx = CurrentApp.PrimaryItems.IndexOf(_currentQuestion) + 1;
+                if (idx < CurrentApp.PrimaryItems.Count) {
+                    _currentQuestion = CurrentApp.PrimaryItems[idx];
                 }
                 else {
-                    _currentQuestion = CurrentApp.Questions[0];
+                    _currentQuestion = CurrentApp.PrimaryItems[0];
                 }
             }
             else {
-                _currentQuestion = CurrentApp.Questions[0];
+                _currentQuestion = CurrentApp.PrimaryItems[0];
             }
             loadCurrentQuestion();
         }
@@ -358,33 +358,33 @@ namespace Player {
         private void restorePreviousQuestion() {
             if (_currentQuestion != null) {
                 captureCurrentQuestion();
-                int idx = CurrentApp.Questions.IndexOf(_currentQuestion) - 1;
+                int idx = CurrentApp.PrimaryItems.IndexOf(_currentQuestion) - 1;
                 if (0 <= idx) {
-                    _currentQuestion = CurrentApp.Questions[idx];
+                    _currentQuestion = CurrentApp.PrimaryItems[idx];
                 }
                 else {
-                    _currentQuestion = CurrentApp.Questions[CurrentApp.Questions.Count - 1];
+                    _currentQuestion = CurrentApp.PrimaryItems[CurrentApp.PrimaryItems.Count - 1];
                 }
             }
             else {
-                _currentQuestion = CurrentApp.Questions[0];
+                _currentQuestion = CurrentApp.PrimaryItems[0];
             }
             loadCurrentQuestion();
         }
 
         private void loadExam(int index) {
-            CurrentApp.IsTestLoadedAndRunning = true;
+            CurrentApp.IsReady = true;
             HideAnswerFeedback();
             captureCurrentQuestion();
-            if (0 <= index && index < CurrentApp.Questions.Count) {
-                _currentQuestion = CurrentApp.Questions[index];
+            if (0 <= index && index < CurrentApp.PrimaryItems.Count) {
+                _currentQuestion = CurrentApp.PrimaryItems[index];
             }
             loadCurrentQuestion();
         }
 
         private void loadCurrentQuestion() {
             HideOverlays();
-            if (CurrentApp.LoadedTest.testType == TestType.Practice) {
+            if (CurrentApp.UserData.testType == TestType.Practice) {
                 Helpers.LoadRichContent(questionText, _currentQuestion.question, null);
             }
             else {
@@ -392,11 +392,11 @@ namespace Player {
                 RichTextBoxInserter(questionText);
             }
             questionCounter.Text = Properties.Resources.Label_QuestionFromTo_Part1 +
-                ( CurrentApp.Questions.IndexOf(_currentQuestion) + 1).ToString() +
-                Properties.Resources.Label_QuestionFromTo_Part2 + CurrentApp.Questions.Count.ToString();
+                ( CurrentApp.PrimaryItems.IndexOf(_currentQuestion) + 1).ToString() +
+                Properties.Resources.Label_QuestionFromTo_Part2 + CurrentApp.PrimaryItems.Count.ToString();
 
             questionSelector.SelectionChanged -= QuestionSelector_SelectionChanged;
-            questionSelector.SelectedIndex = CurrentApp.Questions.IndexOf(_currentQuestion);
+            questionSelector.SelectedIndex = CurrentApp.PrimaryItems.IndexOf(_currentQuestion);
             questionSelector.SelectionChanged += QuestionSelector_SelectionChanged;
 
             answerPanel.Children.Clear();
@@ -407,14 +407,14 @@ namespace Player {
                     answerControl = new AnswerToggleControl();
                     answerControl.Tag = ans;
                     answerControl.clear();
-                    if (CurrentApp.LoadedTest.testType == TestType.Practice) {
+                    if (CurrentApp.UserData.testType == TestType.Practice) {
                         Helpers.LoadRichContent(answerControl.ExplanationBox, ans.answer, null);
                     }
                     else {
                         Helpers.LoadRichContent(answerControl.ExplanationBox, Helpers.ConvertToHtmlFragment(ans.answer), DataFormats.Xaml);
                         RichTextBoxInserter(answerControl.ExplanationBox);
                     }
-                    answerControl.QuestionText.Text = CurrentApp.QuestionAnswersLetters[answerPanel.Children.Count].ToString();
+                    answerControl.QuestionText.Text = CurrentApp.ServiceKey[answerPanel.Children.Count].ToString();
                     answerControl.SubmitButton.Tag = _currentQuestion;
                     if (_currentQuestion.type == QuestionType.SingleChoice) {
                         if (-1 < _currentQuestion.userAnswer.IndexOf(answerControl.QuestionText.Text)) {
@@ -452,7 +452,7 @@ namespace Player {
             markCheckBox.Checked += checkMarkedQuestion_Checked;
             markCheckBox.Unchecked += checkMarkedQuestion_Unchecked;
 
-            if (CurrentApp.ExamMode == App.StudyMode.Learning) {
+            if (CurrentApp.StartMode == App.LaunchMode.Extended) {
                 if (_currentQuestion.type == QuestionType.SingleChoice &&
                     1 < _currentQuestion.rightAnswers.Length) {
                     if (2 == _currentQuestion.rightAnswers.Length) {
@@ -471,7 +471,7 @@ namespace Player {
                 else {
                     explanationPanel.TitleText.Text = _currentQuestion.rightAnswers;
                 }
-                if (CurrentApp.LoadedTest.testType == TestType.Practice) {
+                if (CurrentApp.UserData.testType == TestType.Practice) {
                     explanationButton.Visibility = Visibility.Visible;
                     if ("" != _currentQuestion.explanation)
                         Helpers.LoadRichContent(explanationPanel.NoteEditor, _currentQuestion.explanation, null);
@@ -537,7 +537,7 @@ namespace Player {
                 String imageChunk = strRet.Substring(posBeg, posEnd - posBeg + 3);
                 String imageName = imageChunk.Replace("[@_", "").Replace("_@]", "");
                 bool replaced = false;
-                foreach (ContentImage ci in CurrentApp.LoadedTest.contentImages) {
+                foreach (ContentImage ci in CurrentApp.UserData.contentImages) {
                     if (ci.imageName == imageName) {
                         strRet = strRet.Replace(imageChunk, "<img src='data:image/png;base64," + ci.imageDump + "' />");
                         replaced = true;
@@ -578,7 +578,7 @@ namespace Player {
                                                                                .GetNextInsertionPosition(LogicalDirection.Forward)
                                                                                .GetNextInsertionPosition(LogicalDirection.Forward));
                                 String imageName = tr.Text.Replace("[@_", "").Replace("_@]", "");
-                                foreach (ContentImage ci in CurrentApp.LoadedTest.contentImages) {
+                                foreach (ContentImage ci in CurrentApp.UserData.contentImages) {
                                     if (ci.imageName == imageName) {
                                         // Delete the text range of the inline and assing the image
                                         tr.Text = "";
@@ -614,18 +614,18 @@ namespace Player {
         }
 
         private void checkMarkedQuestion_Checked(object sender, RoutedEventArgs e) {
-            CurrentApp.MarkedQuestions.Add(_currentQuestion);
+            CurrentApp.SecondaryItems.Add(_currentQuestion);
             _currentQuestion.isMarked = true;
         }
 
         private void checkMarkedQuestion_Unchecked(object sender, RoutedEventArgs e) {
-            CurrentApp.MarkedQuestions.Remove(_currentQuestion);
+            CurrentApp.SecondaryItems.Remove(_currentQuestion);
             _currentQuestion.isMarked = false;
         }
 
         public void EndExam() {
-            CurrentApp.IsTestLoadedAndRunning = false;
-            CurrentApp.timerOnStop.Stop(); 
+            CurrentApp.IsReady = false;
+            CurrentApp.RefreshTimer.Stop(); 
             captureCurrentQuestion();
             examTimer.RemainingSeconds = 1;
             examTimer.Tick();
@@ -642,14 +642,14 @@ namespace Player {
                 return;
             }
             questionListBorder.Visibility = Visibility.Collapsed;
-            int index = CurrentApp.Questions.IndexOf(testQDataItem);
+            int index = CurrentApp.PrimaryItems.IndexOf(testQDataItem);
             loadExam(index);
         }
 
         private void OnAllKeysAction(object sender, RoutedEventArgs e) {
-            if (CurrentApp.IsTestLoadedAndRunning &&
+            if (CurrentApp.IsReady &&
                 questionListBorder.Visibility == Visibility.Collapsed &&
-                CurrentApp.ExamMode == App.StudyMode.Learning) {
+                CurrentApp.StartMode == App.LaunchMode.Extended) {
                 if (explanationPanel.Visibility == Visibility.Visible) {
                     HideOverlays();
                     return;
@@ -683,14 +683,14 @@ namespace Player {
         }
 
         public void PauseExam(object sender, RoutedEventArgs e) {
-            CurrentApp.timerOnStop.Stop();
+            CurrentApp.RefreshTimer.Stop();
             pausedOverlay.Visibility = Visibility.Visible;
             MessageBox.Show(Properties.Resources.Text_ExamIsPaused,
                 Properties.Resources.Text_Paused,
                 MessageBoxButton.OK,
                 MessageBoxImage.Asterisk);
             pausedOverlay.Visibility = Visibility.Collapsed;
-            CurrentApp.timerOnStop.Start();
+            CurrentApp.RefreshTimer.Start();
         }
 
         private void continueButton_Click(object sender, RoutedEventArgs e) {
@@ -706,7 +706,7 @@ namespace Player {
                 restorePreviousQuestion();
             }
             if (e.Key == Key.F1) {
-                new DialogHelp {
+                new AboutWindow {
                     Owner = this
                 }.ShowDialog();
             }
@@ -717,7 +717,7 @@ namespace Player {
         }
 
         private void OnCopyCommmand(object sender, RoutedEventArgs e) { 
-            if (CurrentApp.IsTestLoadedAndRunning &&
+            if (CurrentApp.IsReady &&
                 questionListBorder.Visibility == Visibility.Collapsed &&
                 showCaseStudyButton.Visibility == Visibility.Visible) {
                 if (caseStudyPanel.Visibility == Visibility.Visible) {
@@ -766,7 +766,7 @@ namespace Player {
             HideOverlays();
             questionListBorder.Visibility = Visibility.Visible;
             questionList.ItemsSource = null;
-            questionList.ItemsSource = CurrentApp.Questions;
+            questionList.ItemsSource = CurrentApp.PrimaryItems;
         }
 
         private void endExamButton_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
@@ -785,7 +785,7 @@ namespace Player {
         }
 
         public void menuButtonActivateExam_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
-            new DialogActivationCode {
+            new RegistrationWindow {
                 Owner = this
             }.ShowDialog();
         }

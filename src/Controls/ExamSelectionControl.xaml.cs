@@ -38,14 +38,14 @@ public partial class ExamSelectionControl : UserControl {
      private void StartButton_Click(object sender, RoutedEventArgs e) {
           MainWindow mainWindow = CurrentApp.MainWindow as MainWindow;
           mainWindow.caseStudyPanel.Margin = new Thickness(50, 50, 30, 14);
-          CurrentApp.Mode = App.StudyMode.Examination;
+          CurrentApp.StartMode = App.LaunchMode.Standard;
           PrepareQuestions();
      }
 
      private void CancelButton_Click(object sender, RoutedEventArgs e) {
           MainWindow mainWindow = CurrentApp.MainWindow as MainWindow;
           mainWindow.caseStudyPanel.Margin = new Thickness(50, 50, 120, 14);
-          CurrentApp.Mode = App.StudyMode.Learning;
+          CurrentApp.StartMode = App.LaunchMode.Extended;
           PrepareQuestions();
      }
 
@@ -55,16 +55,16 @@ public partial class ExamSelectionControl : UserControl {
      /// </summary>
      private void PrepareQuestions() {
           int questionLimit = 5;
-          if (-1 == CurrentApp.LicenseStatus) {
+          if (-1 == CurrentApp.ActivationStatus) {
                questionLimit = 0;
-               foreach (DataClasses.Exam exam in CurrentApp.CurrentTest.exams) {
+               foreach (DataClasses.Exam exam in CurrentApp.UserData.exams) {
                     questionLimit += exam.questions.Count;
                }
           }
           // Both lists are cleared first, so an empty pick still leaves the earlier selection
           // gone.
-          CurrentApp.SelectedExams.Clear();
-          CurrentApp.SelectedQuestions.Clear();
+          CurrentApp.SecondaryItems.Clear();
+          CurrentApp.PrimaryItems.Clear();
           System.Collections.ObjectModel.ObservableCollection<int> numbers = new System.Collections.ObjectModel.ObservableCollection<int>();
           int count = 0;
           if (ExamModeRadio.IsChecked == true) {
@@ -83,13 +83,13 @@ public partial class ExamSelectionControl : UserControl {
                          continue;
                     }
                     question.examCaseStudy = selectedExam.caseStudy;
-                    CurrentApp.SelectedQuestions.Add(question);
+                    CurrentApp.PrimaryItems.Add(question);
                     // The selector shows 1, 2, 3 and so on, one entry per added question.
                     numbers.Add(numbers.Count + 1);
                }
           } else {
                int sectionCount = 0;
-               foreach (DataClasses.Exam exam in CurrentApp.CurrentTest.exams) {
+               foreach (DataClasses.Exam exam in CurrentApp.UserData.exams) {
                     foreach (DataClasses.Question question in exam.questions) {
                          // Sections are matched by name. If two checked sections share a name, the
                          // same question is added twice.
@@ -103,7 +103,7 @@ public partial class ExamSelectionControl : UserControl {
                                    if (sectionCount > questionLimit) {
                                         continue;
                                    }
-                                   CurrentApp.SelectedQuestions.Add(question);
+                                   CurrentApp.PrimaryItems.Add(question);
                                    numbers.Add(numbers.Count + 1);
                               }
                          }
@@ -111,7 +111,7 @@ public partial class ExamSelectionControl : UserControl {
                }
           }
           // When nothing was picked, the main window is left as it was.
-          if (CurrentApp.SelectedQuestions.Count == 0) {
+          if (CurrentApp.PrimaryItems.Count == 0) {
                return;
           }
           MainWindow mainWindow = CurrentApp.MainWindow as MainWindow;

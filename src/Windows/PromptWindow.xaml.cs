@@ -15,7 +15,7 @@ namespace Player.Windows
         private void ActivateButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             MainWindow objMainWindow = (Application.Current.MainWindow as MainWindow);
-            objMainWindow.activateButton_MouseLeftButtonUp(null, null);
+            objMainWindow.menuButtonActivateExam_MouseLeftButtonUp(null, null);
 
             LicenseValidator objEncryptInterface = new LicenseValidator();
             if("" != objEncryptInterface.Licensee)
