@@ -52,11 +52,12 @@ namespace Player.ServiceClasses
             using (RegistryKey baseKey = RegistryKey.OpenBaseKey(hive, RegistryView.Default))
             using (RegistryKey key = baseKey.OpenSubKey(keyPath))
             {
-                if (key == null || key.GetValue(valueName) == null || key.GetValueKind(valueName) != kind)
+                object stored = (key == null) ? null : key.GetValue(valueName);
+                if (stored == null || key.GetValueKind(valueName) != kind)
                 {
                     return false;
                 }
-                value = (T)key.GetValue(valueName);
+                value = (T)stored;
                 return true;
             }
         }
