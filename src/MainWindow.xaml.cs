@@ -471,8 +471,8 @@ namespace Player {
                 else {
                     explanationPanel.TitleText.Text = _currentQuestion.rightAnswers;
                 }
+                explanationButton.Visibility = Visibility.Visible;
                 if (CurrentApp.UserData.testType == TestType.Practice) {
-                    explanationButton.Visibility = Visibility.Visible;
                     if ("" != _currentQuestion.explanation)
                         Helpers.LoadRichContent(explanationPanel.NoteEditor, _currentQuestion.explanation, null);
                     else
@@ -506,6 +506,7 @@ namespace Player {
                 showCaseStudyButton.Visibility = Visibility.Hidden;
                 return;
             }
+            showCaseStudyButton.Visibility = Visibility.Visible;
 
             string caseStudy = Helpers.ConvertDocumentFormat(DataFormats.Xaml, DataFormats.Text, Helpers.ConvertToHtmlFragment(_currentQuestion.caseStudy));
             string examCaseStudy = Helpers.ConvertDocumentFormat(DataFormats.Xaml, DataFormats.Text, Helpers.ConvertToHtmlFragment(_currentQuestion.examCaseStudy));
@@ -683,6 +684,7 @@ namespace Player {
         }
 
         public void PauseExam(object sender, RoutedEventArgs e) {
+            bool wasRunning = CurrentApp.RefreshTimer.IsEnabled;
             CurrentApp.RefreshTimer.Stop();
             pausedOverlay.Visibility = Visibility.Visible;
             MessageBox.Show(Properties.Resources.Text_ExamIsPaused,
@@ -690,7 +692,8 @@ namespace Player {
                 MessageBoxButton.OK,
                 MessageBoxImage.Asterisk);
             pausedOverlay.Visibility = Visibility.Collapsed;
-            CurrentApp.RefreshTimer.Start();
+            if (wasRunning)
+                CurrentApp.RefreshTimer.Start();
         }
 
         private void continueButton_Click(object sender, RoutedEventArgs e) {
