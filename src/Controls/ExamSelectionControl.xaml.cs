@@ -69,6 +69,10 @@ public partial class ExamSelectionControl : UserControl {
           int count = 0;
           if (ExamModeRadio.IsChecked == true) {
                DataClasses.Exam selectedExam = ExamComboBox.SelectedItem as DataClasses.Exam;
+               // With no exam picked nothing is added, and the main window is left as it was.
+               if (selectedExam == null) {
+                    return;
+               }
                // Every question of the exam has its answer, number, result and mark reset, even
                // the ones past the limit.
                foreach (DataClasses.Question question in selectedExam.questions) {
