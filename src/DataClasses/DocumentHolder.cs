@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows;
 using System.Windows.Documents;
-using System.Windows.Markup;
 
 namespace Player.DataClasses {
 /// <summary>
@@ -12,9 +11,8 @@ public class DocumentHolder {
      public void SetDocument(FlowDocument doc) {
           TextRange sourceRange = new TextRange(doc.ContentStart, doc.ContentEnd);
           MemoryStream stream = new MemoryStream();
-          // The same stream is written twice and its position is not reset before Load.
-          XamlWriter.Save(sourceRange, stream);
           sourceRange.Save(stream, DataFormats.XamlPackage);
+          stream.Position = 0;
           // The target range sits at the end, so loaded content is added after what the document
           // already holds.
           TextRange targetRange = new TextRange(document.ContentEnd, document.ContentEnd);
