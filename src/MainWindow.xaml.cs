@@ -570,12 +570,17 @@ namespace Player {
                             
                             TextRange tr = new TextRange(inline.ContentStart, inline.ContentEnd);
                             if (tr.Text.Contains("[@_img_")) {
+                                // Move pointer to the start of the tag, past any text before it
+                                TextPointer tpBegin = inline.ContentStart;
+                                while (!tpBegin.GetTextInRun(LogicalDirection.Forward).StartsWith("[@_img_")) {
+                                    tpBegin = tpBegin.GetNextInsertionPosition(LogicalDirection.Forward);
+                                }
                                 // Move pointer to the end marker of the tag
-                                TextPointer tpStart = inline.ContentStart;
+                                TextPointer tpStart = tpBegin;
                                 while (!tpStart.GetTextInRun(LogicalDirection.Forward).StartsWith("_@]")) {
                                     tpStart = tpStart.GetNextInsertionPosition(LogicalDirection.Forward);
                                 }
-                                tr = new TextRange(inline.ContentStart, tpStart.GetNextInsertionPosition(LogicalDirection.Forward)
+                                tr = new TextRange(tpBegin, tpStart.GetNextInsertionPosition(LogicalDirection.Forward)
                                                                                .GetNextInsertionPosition(LogicalDirection.Forward)
                                                                                .GetNextInsertionPosition(LogicalDirection.Forward));
                                 String imageName = tr.Text.Replace("[@_", "").Replace("_@]", "");
