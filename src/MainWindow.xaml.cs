@@ -584,6 +584,7 @@ namespace Player {
                                                                                .GetNextInsertionPosition(LogicalDirection.Forward)
                                                                                .GetNextInsertionPosition(LogicalDirection.Forward));
                                 String imageName = tr.Text.Replace("[@_", "").Replace("_@]", "");
+                                bool replaced = false;
                                 foreach (ContentImage ci in CurrentApp.UserData.contentImages) {
                                     if (ci.imageName == imageName) {
                                         // Delete the text range of the inline and assing the image
@@ -595,9 +596,13 @@ namespace Player {
                                         image.Width = ((BitmapImage)image.Source).Width;
                                         image.Height = ((BitmapImage)image.Source).Height;
                                         new InlineUIContainer(image, tpStart);
+                                        replaced = true;
                                     }
                                 }
-                                break;
+                                // The image split the inlines, so the paragraph is searched again from its end
+                                if (replaced) {
+                                    iIdx = paragraph.Inlines.Count;
+                                }
                             }
                         }
                     }
