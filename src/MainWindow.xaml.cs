@@ -87,11 +87,11 @@ namespace Player {
                             Helpers.DecryptString("VF2cXRQK5y0wmrgsOXsq8g==") + updateFileName +
                             Helpers.DecryptString("pnbwiKQ6PeThT1RcZ1PNuQ=="));
                         Application.Current.Shutdown();
+                        return;
                     }
                     catch (Exception)
-                    { // No success, default nothing to do
+                    { // No success, go on with the start
                     }
-                    return;
                 }
             }
 
