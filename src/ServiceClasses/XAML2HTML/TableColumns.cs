@@ -39,6 +39,7 @@ namespace Player.ServiceClasses.XAML2HTML
         public void Clear()
         {
             columns.Clear();
+            Width = double.NaN;
         }
     }
 }
