@@ -98,13 +98,17 @@ namespace Player.ServiceClasses
                 // Iterate through the list of version subkeys.
                 foreach (String subKeyName in subKeyNames)
                 {
-                    // Open the version subkey.
-                    RegistryKey subKey = ndpKey.OpenSubKey(subKeyName);
-
-                    LoadVersionsFromKey(subKey, subKeyName ,versions);
-                    LoadVersionsFromKey(ndpKey.OpenSubKey(subKeyName).OpenSubKey(Helpers.DecryptString("RJ3kviqlXRg=")), subKeyName, versions);
-                    LoadVersionsFromKey(ndpKey.OpenSubKey(subKeyName).OpenSubKey(Helpers.DecryptString("mf+Un7qhBmg=")), subKeyName, versions);
+                    // Open the version subkey and its two inner keys; all three are closed after use.
+                    using (RegistryKey subKey = ndpKey.OpenSubKey(subKeyName))
+                    using (RegistryKey firstInnerKey = subKey.OpenSubKey(Helpers.DecryptString("RJ3kviqlXRg=")))
+                    using (RegistryKey secondInnerKey = subKey.OpenSubKey(Helpers.DecryptString("mf+Un7qhBmg=")))
+                    {
+                        LoadVersionsFromKey(subKey, subKeyName ,versions);
+                        LoadVersionsFromKey(firstInnerKey, subKeyName, versions);
+                        LoadVersionsFromKey(secondInnerKey, subKeyName, versions);
+                    }
                 }
+                ndpKey.Close();
             }
             return versions;
         }
