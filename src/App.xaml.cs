@@ -22,14 +22,14 @@ namespace Player
         }
         public LaunchMode StartMode = LaunchMode.Extended;
         public int ActivationStatus = (-1);
-        public Test UserData = new Test();
-        public TestManager SessionState = new TestManager();
-        public string ServiceKey = Helpers.DecryptString("FPm9nqa6XHjrn/NfFwzIxWZRXIDzBxI0+WQv558lMmM=");
+        public Test LoadedTest = new Test();
+        public TestManager TestManager = new TestManager();
+        public string QuestionAnswersLetters = Helpers.DecryptString("FPm9nqa6XHjrn/NfFwzIxWZRXIDzBxI0+WQv558lMmM=");
         public DispatcherTimer RefreshTimer = new DispatcherTimer();
-        public bool IsReady = false;
+        public bool IsTestLoadedAndRunning = false;
         public string CommandLine = "";
-        public ObservableCollection<Question> PrimaryItems = new ObservableCollection<Question>();
-        public ObservableCollection<Question> SecondaryItems = new ObservableCollection<Question>();
+        public ObservableCollection<Question> Questions = new ObservableCollection<Question>();
+        public ObservableCollection<Question> MarkedQuestions = new ObservableCollection<Question>();
         private void App_Startup(object sender, StartupEventArgs e)
         {
             Current.DispatcherUnhandledException += App_DispatcherUnhandledException;

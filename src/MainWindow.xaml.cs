@@ -137,7 +137,7 @@ namespace Player {
 
             if (File.Exists(CurrentApp.CommandLine))
             {
-                CurrentApp.SessionState.OpenExam(CurrentApp.CommandLine);
+                CurrentApp.TestManager.OpenExam(CurrentApp.CommandLine);
             }
             else
             {
@@ -147,7 +147,7 @@ namespace Player {
                  if (ofd.ShowDialog().GetValueOrDefault())
                  {
                      CurrentApp.CommandLine = ofd.FileName;
-                     CurrentApp.SessionState.OpenExam(CurrentApp.CommandLine);
+                     CurrentApp.TestManager.OpenExam(CurrentApp.CommandLine);
                  }
                  else
                      Close();
@@ -172,8 +172,8 @@ namespace Player {
         public void LoadExam() {
             hideLoading();
             HookKeyboardInierceptor();
-            Title = ("" != CurrentApp.UserData.number.Trim() ? CurrentApp.UserData.number + Helpers.DecryptString("bJfqit/F66Q=") : "") + CurrentApp.UserData.name;
-            if ("" != CurrentApp.UserData.shortDescription) {
+            Title = ("" != CurrentApp.LoadedTest.number.Trim() ? CurrentApp.LoadedTest.number + Helpers.DecryptString("bJfqit/F66Q=") : "") + CurrentApp.LoadedTest.name;
+            if ("" != CurrentApp.LoadedTest.shortDescription) {
                 showDescription();
             }
             else {
@@ -183,10 +183,10 @@ namespace Player {
 
         private void showDescription() {
             explanationBorder.Visibility = Visibility.Visible;
-            if (CurrentApp.UserData.testType == TestType.Practice) {
-                Helpers.LoadRichContent(introText, CurrentApp.UserData.description, null);
+            if (CurrentApp.LoadedTest.testType == TestType.Practice) {
+                Helpers.LoadRichContent(introText, CurrentApp.LoadedTest.description, null);
             } else {
-                Helpers.LoadRichContent(introText, Helpers.ConvertToHtmlFragment(CurrentApp.UserData.description), DataFormats.Xaml);
+                Helpers.LoadRichContent(introText, Helpers.ConvertToHtmlFragment(CurrentApp.LoadedTest.description), DataFormats.Xaml);
                 RichTextBoxInserter(introText);
             }
         }
@@ -201,9 +201,9 @@ namespace Player {
 
         private void showExamList() {
             sectionPanel.Visibility = Visibility.Visible;
-            sectionPanel.ExamComboBox.ItemsSource = CurrentApp.UserData.exams;
+            sectionPanel.ExamComboBox.ItemsSource = CurrentApp.LoadedTest.exams;
             sectionPanel.ExamComboBox.SelectedIndex = 0;
-            sectionPanel.SectionListBox.ItemsSource = CurrentApp.UserData.sections;
+            sectionPanel.SectionListBox.ItemsSource = CurrentApp.LoadedTest.sections;
         }
 
         private void autoUpdateCheckThread_DoWork(object sender, DoWorkEventArgs e) {
@@ -289,15 +289,15 @@ namespace Player {
             retakeExamButton.Visibility = Visibility.Collapsed;
             examResultPanel.Visibility = Visibility.Collapsed;
             questionListBorder.Visibility = Visibility.Collapsed;
-            foreach (var question in CurrentApp.PrimaryItems) {
+            foreach (var question in CurrentApp.Questions) {
                 question.userAnswer = "";
                 question.number = "";
                 question.result = "";
                 question.isMarked = false;
             }
             loadExam(0);
-            if (0 < CurrentApp.UserData.timeLimitMinutes) {
-                examTimer.RemainingSeconds = CurrentApp.UserData.timeLimitMinutes * 60;
+            if (0 < CurrentApp.LoadedTest.timeLimitMinutes) {
+                examTimer.RemainingSeconds = CurrentApp.LoadedTest.timeLimitMinutes * 60;
                 CurrentApp.RefreshTimer.Start();
             }
         }
@@ -341,16 +341,16 @@ namespace Player {
         private void restoreNextQuestion() {
             if (_currentQuestion != null) {
                 captureCurrentQuestion();
-                int idx = CurrentApp.PrimaryItems.IndexOf(_currentQuestion) + 1;
-                if (idx < CurrentApp.PrimaryItems.Count) {
-                    _currentQuestion = CurrentApp.PrimaryItems[idx];
+                int idx = CurrentApp.Questions.IndexOf(_currentQuestion) + 1;
+                if (idx < CurrentApp.Questions.Count) {
+                    _currentQuestion = CurrentApp.Questions[idx];
                 }
                 else {
-                    _currentQuestion = CurrentApp.PrimaryItems[0];
+                    _currentQuestion = CurrentApp.Questions[0];
                 }
             }
             else {
-                _currentQuestion = CurrentApp.PrimaryItems[0];
+                _currentQuestion = CurrentApp.Questions[0];
             }
             loadCurrentQuestion();
         }
@@ -358,33 +358,33 @@ namespace Player {
         private void restorePreviousQuestion() {
             if (_currentQuestion != null) {
                 captureCurrentQuestion();
-                int idx = CurrentApp.PrimaryItems.IndexOf(_currentQuestion) - 1;
+                int idx = CurrentApp.Questions.IndexOf(_currentQuestion) - 1;
                 if (0 <= idx) {
-                    _currentQuestion = CurrentApp.PrimaryItems[idx];
+                    _currentQuestion = CurrentApp.Questions[idx];
                 }
                 else {
-                    _currentQuestion = CurrentApp.PrimaryItems[CurrentApp.PrimaryItems.Count - 1];
+                    _currentQuestion = CurrentApp.Questions[CurrentApp.Questions.Count - 1];
                 }
             }
             else {
-                _currentQuestion = CurrentApp.PrimaryItems[0];
+                _currentQuestion = CurrentApp.Questions[0];
             }
             loadCurrentQuestion();
         }
 
         private void loadExam(int index) {
-            CurrentApp.IsReady = true;
+            CurrentApp.IsTestLoadedAndRunning = true;
             HideAnswerFeedback();
             captureCurrentQuestion();
-            if (0 <= index && index < CurrentApp.PrimaryItems.Count) {
-                _currentQuestion = CurrentApp.PrimaryItems[index];
+            if (0 <= index && index < CurrentApp.Questions.Count) {
+                _currentQuestion = CurrentApp.Questions[index];
             }
             loadCurrentQuestion();
         }
 
         private void loadCurrentQuestion() {
             HideOverlays();
-            if (CurrentApp.UserData.testType == TestType.Practice) {
+            if (CurrentApp.LoadedTest.testType == TestType.Practice) {
                 Helpers.LoadRichContent(questionText, _currentQuestion.question, null);
             }
             else {
@@ -392,11 +392,11 @@ namespace Player {
                 RichTextBoxInserter(questionText);
             }
             questionCounter.Text = Properties.Resources.Label_QuestionFromTo_Part1 +
-                ( CurrentApp.PrimaryItems.IndexOf(_currentQuestion) + 1).ToString() +
-                Properties.Resources.Label_QuestionFromTo_Part2 + CurrentApp.PrimaryItems.Count.ToString();
+                ( CurrentApp.Questions.IndexOf(_currentQuestion) + 1).ToString() +
+                Properties.Resources.Label_QuestionFromTo_Part2 + CurrentApp.Questions.Count.ToString();
 
             questionSelector.SelectionChanged -= QuestionSelector_SelectionChanged;
-            questionSelector.SelectedIndex = CurrentApp.PrimaryItems.IndexOf(_currentQuestion);
+            questionSelector.SelectedIndex = CurrentApp.Questions.IndexOf(_currentQuestion);
             questionSelector.SelectionChanged += QuestionSelector_SelectionChanged;
 
             answerPanel.Children.Clear();
@@ -407,14 +407,14 @@ namespace Player {
                     answerControl = new AnswerToggleControl();
                     answerControl.Tag = ans;
                     answerControl.clear();
-                    if (CurrentApp.UserData.testType == TestType.Practice) {
+                    if (CurrentApp.LoadedTest.testType == TestType.Practice) {
                         Helpers.LoadRichContent(answerControl.ExplanationBox, ans.answer, null);
                     }
                     else {
                         Helpers.LoadRichContent(answerControl.ExplanationBox, Helpers.ConvertToHtmlFragment(ans.answer), DataFormats.Xaml);
                         RichTextBoxInserter(answerControl.ExplanationBox);
                     }
-                    answerControl.QuestionText.Text = CurrentApp.ServiceKey[answerPanel.Children.Count].ToString();
+                    answerControl.QuestionText.Text = CurrentApp.QuestionAnswersLetters[answerPanel.Children.Count].ToString();
                     answerControl.SubmitButton.Tag = _currentQuestion;
                     if (_currentQuestion.type == QuestionType.SingleChoice) {
                         if (-1 < _currentQuestion.userAnswer.IndexOf(answerControl.QuestionText.Text)) {
@@ -472,7 +472,7 @@ namespace Player {
                     explanationPanel.TitleText.Text = _currentQuestion.rightAnswers;
                 }
                 explanationButton.Visibility = Visibility.Visible;
-                if (CurrentApp.UserData.testType == TestType.Practice) {
+                if (CurrentApp.LoadedTest.testType == TestType.Practice) {
                     if ("" != _currentQuestion.explanation)
                         Helpers.LoadRichContent(explanationPanel.NoteEditor, _currentQuestion.explanation, null);
                     else
@@ -538,7 +538,7 @@ namespace Player {
                 String imageChunk = strRet.Substring(posBeg, posEnd - posBeg + 3);
                 String imageName = imageChunk.Replace("[@_", "").Replace("_@]", "");
                 bool replaced = false;
-                foreach (ContentImage ci in CurrentApp.UserData.contentImages) {
+                foreach (ContentImage ci in CurrentApp.LoadedTest.contentImages) {
                     if (ci.imageName == imageName) {
                         strRet = strRet.Replace(imageChunk, "<img src='data:image/png;base64," + ci.imageDump + "' />");
                         replaced = true;
@@ -585,7 +585,7 @@ namespace Player {
                                                                                .GetNextInsertionPosition(LogicalDirection.Forward));
                                 String imageName = tr.Text.Replace("[@_", "").Replace("_@]", "");
                                 bool replaced = false;
-                                foreach (ContentImage ci in CurrentApp.UserData.contentImages) {
+                                foreach (ContentImage ci in CurrentApp.LoadedTest.contentImages) {
                                     if (ci.imageName == imageName) {
                                         // Delete the text range of the inline and assing the image
                                         tr.Text = "";
@@ -625,17 +625,17 @@ namespace Player {
         }
 
         private void checkMarkedQuestion_Checked(object sender, RoutedEventArgs e) {
-            CurrentApp.SecondaryItems.Add(_currentQuestion);
+            CurrentApp.MarkedQuestions.Add(_currentQuestion);
             _currentQuestion.isMarked = true;
         }
 
         private void checkMarkedQuestion_Unchecked(object sender, RoutedEventArgs e) {
-            CurrentApp.SecondaryItems.Remove(_currentQuestion);
+            CurrentApp.MarkedQuestions.Remove(_currentQuestion);
             _currentQuestion.isMarked = false;
         }
 
         public void EndExam() {
-            CurrentApp.IsReady = false;
+            CurrentApp.IsTestLoadedAndRunning = false;
             CurrentApp.RefreshTimer.Stop(); 
             captureCurrentQuestion();
             examTimer.RemainingSeconds = 1;
@@ -653,12 +653,12 @@ namespace Player {
                 return;
             }
             questionListBorder.Visibility = Visibility.Collapsed;
-            int index = CurrentApp.PrimaryItems.IndexOf(testQDataItem);
+            int index = CurrentApp.Questions.IndexOf(testQDataItem);
             loadExam(index);
         }
 
         private void OnAllKeysAction(object sender, RoutedEventArgs e) {
-            if (CurrentApp.IsReady &&
+            if (CurrentApp.IsTestLoadedAndRunning &&
                 questionListBorder.Visibility == Visibility.Collapsed &&
                 CurrentApp.StartMode == App.LaunchMode.Extended) {
                 if (explanationPanel.Visibility == Visibility.Visible) {
@@ -730,7 +730,7 @@ namespace Player {
         }
 
         private void OnCopyCommmand(object sender, RoutedEventArgs e) { 
-            if (CurrentApp.IsReady &&
+            if (CurrentApp.IsTestLoadedAndRunning &&
                 questionListBorder.Visibility == Visibility.Collapsed &&
                 showCaseStudyButton.Visibility == Visibility.Visible) {
                 if (caseStudyPanel.Visibility == Visibility.Visible) {
@@ -779,7 +779,7 @@ namespace Player {
             HideOverlays();
             questionListBorder.Visibility = Visibility.Visible;
             questionList.ItemsSource = null;
-            questionList.ItemsSource = CurrentApp.PrimaryItems;
+            questionList.ItemsSource = CurrentApp.Questions;
         }
 
         private void endExamButton_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {

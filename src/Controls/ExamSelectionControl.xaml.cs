@@ -57,14 +57,14 @@ public partial class ExamSelectionControl : UserControl {
           int questionLimit = 5;
           if (-1 == CurrentApp.ActivationStatus) {
                questionLimit = 0;
-               foreach (DataClasses.Exam exam in CurrentApp.UserData.exams) {
+               foreach (DataClasses.Exam exam in CurrentApp.LoadedTest.exams) {
                     questionLimit += exam.questions.Count;
                }
           }
           // Both lists are cleared first, so an empty pick still leaves the earlier selection
           // gone.
-          CurrentApp.SecondaryItems.Clear();
-          CurrentApp.PrimaryItems.Clear();
+          CurrentApp.MarkedQuestions.Clear();
+          CurrentApp.Questions.Clear();
           System.Collections.ObjectModel.ObservableCollection<int> numbers = new System.Collections.ObjectModel.ObservableCollection<int>();
           int count = 0;
           if (ExamModeRadio.IsChecked == true) {
@@ -87,13 +87,13 @@ public partial class ExamSelectionControl : UserControl {
                          continue;
                     }
                     question.examCaseStudy = selectedExam.caseStudy;
-                    CurrentApp.PrimaryItems.Add(question);
+                    CurrentApp.Questions.Add(question);
                     // The selector shows 1, 2, 3 and so on, one entry per added question.
                     numbers.Add(numbers.Count + 1);
                }
           } else {
                int sectionCount = 0;
-               foreach (DataClasses.Exam exam in CurrentApp.UserData.exams) {
+               foreach (DataClasses.Exam exam in CurrentApp.LoadedTest.exams) {
                     foreach (DataClasses.Question question in exam.questions) {
                          // Sections are matched by name. If two checked sections share a name, the
                          // same question is added twice.
@@ -107,7 +107,7 @@ public partial class ExamSelectionControl : UserControl {
                                    if (sectionCount > questionLimit) {
                                         continue;
                                    }
-                                   CurrentApp.PrimaryItems.Add(question);
+                                   CurrentApp.Questions.Add(question);
                                    numbers.Add(numbers.Count + 1);
                               }
                          }
@@ -115,7 +115,7 @@ public partial class ExamSelectionControl : UserControl {
                }
           }
           // When nothing was picked, the main window is left as it was.
-          if (CurrentApp.PrimaryItems.Count == 0) {
+          if (CurrentApp.Questions.Count == 0) {
                return;
           }
           MainWindow mainWindow = CurrentApp.MainWindow as MainWindow;

@@ -35,7 +35,7 @@ namespace Player.Controls
             this.FilterComboBox.SelectionChanged += FilterComboBox_SelectionChanged;
             int correctCount = 0;
             int number = 1;
-            foreach (Player.DataClasses.Question question in CurrentApp.PrimaryItems)
+            foreach (Player.DataClasses.Question question in CurrentApp.Questions)
             {
                 question.number = (number++).ToString();
                 // A question counts as correct only when its stored answer equals the right
@@ -54,9 +54,9 @@ namespace Player.Controls
             }
             // Rounded whole percentage, for example 7 correct of 9 gives 700 / 9 = 77.78, which
             // becomes 78.
-            double percents = System.Math.Round((double)(correctCount*100) / CurrentApp.PrimaryItems.Count);
+            double percents = System.Math.Round((double)(correctCount*100) / CurrentApp.Questions.Count);
             // Passing is inclusive, so a score equal to the passing score passes.
-            if (CurrentApp.UserData.passingScore <= (int)percents)
+            if (CurrentApp.LoadedTest.passingScore <= (int)percents)
             {
                 this.FailMessage.Visibility = System.Windows.Visibility.Hidden;
                 this.PassMessage.Visibility = System.Windows.Visibility.Visible;
@@ -73,20 +73,20 @@ namespace Player.Controls
                 this.ScoreBar.Background = this.Resources[Player.ServiceClasses.Helpers.DecryptString("UN0MxcT/xM9+ugwgGjQDvg==")] as System.Windows.Media.LinearGradientBrush;
             }
             this.DateText.Text = System.DateTime.Now.ToShortDateString();
-            this.TotalQuestionsText.Text = CurrentApp.PrimaryItems.Count.ToString();
+            this.TotalQuestionsText.Text = CurrentApp.Questions.Count.ToString();
             ScorePercentDetailText.Text = percents.ToString() + Player.ServiceClasses.Helpers.DecryptString("Anov0kobrns=");
-            PassingScoreDetailText.Text = CurrentApp.UserData.passingScore.ToString() + Player.ServiceClasses.Helpers.DecryptString("Anov0kobrns=");
+            PassingScoreDetailText.Text = CurrentApp.LoadedTest.passingScore.ToString() + Player.ServiceClasses.Helpers.DecryptString("Anov0kobrns=");
             CorrectCountText.Text = correctCount.ToString();
-            PassingScoreText.Text = CurrentApp.UserData.passingScore.ToString() + Player.ServiceClasses.Helpers.DecryptString("Anov0kobrns=");
+            PassingScoreText.Text = CurrentApp.LoadedTest.passingScore.ToString() + Player.ServiceClasses.Helpers.DecryptString("Anov0kobrns=");
             ScorePercentText.Text = percents.ToString() + Player.ServiceClasses.Helpers.DecryptString("Anov0kobrns=");
             // 452 matches the bar grid's width. A passing score of 70 gives 70 * 452 / 100 = 316
             // using integer division.
-            PassingScoreMarker.Width = CurrentApp.UserData.passingScore*452/100;
+            PassingScoreMarker.Width = CurrentApp.LoadedTest.passingScore*452/100;
             ScoreBar.Width = percents*452/100;
             // Clearing first forces the list to re-read the changed number and result values on
             // the same collection.
             ResultsList.ItemsSource = null;
-            ResultsList.ItemsSource = CurrentApp.PrimaryItems;
+            ResultsList.ItemsSource = CurrentApp.Questions;
         }
         /// <summary>
         /// The list is cleared on every change and refilled only when the selected item's text
@@ -99,7 +99,7 @@ namespace Player.Controls
                 ResultsList.ItemsSource = null;
                 if (Player.ServiceClasses.Helpers.DecryptString("y6/lLM+71oCGMixTOOkOzQ==") == ((System.Windows.Controls.ComboBoxItem)FilterComboBox.SelectedItem).Content.ToString())
                 {
-                    ResultsList.ItemsSource = CurrentApp.PrimaryItems;
+                    ResultsList.ItemsSource = CurrentApp.Questions;
                 }
             }
         }

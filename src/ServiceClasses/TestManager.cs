@@ -22,7 +22,7 @@ namespace Player.ServiceClasses
                 }
             }
             App app = (App)Application.Current;
-            app.UserData = test;
+            app.LoadedTest = test;
             ((MainWindow)app.MainWindow).LoadExam();
         }
     }
