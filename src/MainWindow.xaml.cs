@@ -186,7 +186,7 @@ namespace Player {
             if (CurrentApp.LoadedTest.testType == TestType.Practice) {
                 Helpers.LoadRichContent(introText, CurrentApp.LoadedTest.description, null);
             } else {
-                Helpers.LoadRichContent(introText, Helpers.ConvertToHtmlFragment(CurrentApp.LoadedTest.description), DataFormats.Xaml);
+                Helpers.LoadRichContent(introText, Helpers.ConvertHtmlToXaml(CurrentApp.LoadedTest.description), DataFormats.Xaml);
                 RichTextBoxInserter(introText);
             }
         }
@@ -388,7 +388,7 @@ namespace Player {
                 Helpers.LoadRichContent(questionText, _currentQuestion.question, null);
             }
             else {
-                Helpers.LoadRichContent(questionText, Helpers.ConvertToHtmlFragment(_currentQuestion.question), DataFormats.Xaml);
+                Helpers.LoadRichContent(questionText, Helpers.ConvertHtmlToXaml(_currentQuestion.question), DataFormats.Xaml);
                 RichTextBoxInserter(questionText);
             }
             questionCounter.Text = Properties.Resources.Label_QuestionFromTo_Part1 +
@@ -411,7 +411,7 @@ namespace Player {
                         Helpers.LoadRichContent(answerControl.ExplanationBox, ans.answer, null);
                     }
                     else {
-                        Helpers.LoadRichContent(answerControl.ExplanationBox, Helpers.ConvertToHtmlFragment(ans.answer), DataFormats.Xaml);
+                        Helpers.LoadRichContent(answerControl.ExplanationBox, Helpers.ConvertHtmlToXaml(ans.answer), DataFormats.Xaml);
                         RichTextBoxInserter(answerControl.ExplanationBox);
                     }
                     answerControl.QuestionText.Text = CurrentApp.QuestionAnswersLetters[answerPanel.Children.Count].ToString();
@@ -479,7 +479,7 @@ namespace Player {
                         Helpers.LoadRichContent(explanationPanel.NoteEditor, Properties.Resources.Text_NoAnswer, DataFormats.Text);
                 }
                 else {
-                    Helpers.LoadRichContent(explanationPanel.NoteEditor, Helpers.ConvertToHtmlFragment(_currentQuestion.explanation), DataFormats.Xaml);
+                    Helpers.LoadRichContent(explanationPanel.NoteEditor, Helpers.ConvertHtmlToXaml(_currentQuestion.explanation), DataFormats.Xaml);
                     RichTextBoxInserter(explanationPanel.NoteEditor);
                 }
             }
@@ -508,8 +508,8 @@ namespace Player {
             }
             showCaseStudyButton.Visibility = Visibility.Visible;
 
-            string caseStudy = Helpers.ConvertDocumentFormat(DataFormats.Xaml, DataFormats.Text, Helpers.ConvertToHtmlFragment(_currentQuestion.caseStudy));
-            string examCaseStudy = Helpers.ConvertDocumentFormat(DataFormats.Xaml, DataFormats.Text, Helpers.ConvertToHtmlFragment(_currentQuestion.examCaseStudy));
+            string caseStudy = Helpers.ConvertDocumentFormat(DataFormats.Xaml, DataFormats.Text, Helpers.ConvertHtmlToXaml(_currentQuestion.caseStudy));
+            string examCaseStudy = Helpers.ConvertDocumentFormat(DataFormats.Xaml, DataFormats.Text, Helpers.ConvertHtmlToXaml(_currentQuestion.examCaseStudy));
 
             if ("" == caseStudy) {
                 caseStudyPanel.tabItemQuestionCaseStudy.Visibility = Visibility.Collapsed;

@@ -123,7 +123,7 @@ namespace Player.ServiceClasses
         /// Turns HTML into a XAML Section: a Paragraph per block, b, i and u as Bold, Italic and
         /// Underline, and the text of any other tag kept. Image markers stay as text.
         /// </summary>
-        public static string ConvertToHtmlFragment(string html)
+        public static string ConvertHtmlToXaml(string html)
         {
             XElement section = new XElement(XamlNamespace + "Section", new XAttribute(XNamespace.Xml + "space", "preserve"));
             if (!string.IsNullOrEmpty(html))

@@ -12,9 +12,9 @@ namespace Player.Tests
         private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
 
         [Fact]
-        public void ConvertToHtmlFragmentMapsBlocksAndInlines()
+        public void ConvertHtmlToXamlMapsBlocksAndInlines()
         {
-            XElement section = XDocument.Parse(Helpers.ConvertToHtmlFragment(
+            XElement section = XDocument.Parse(Helpers.ConvertHtmlToXaml(
                 "<p>Hello <b>bold</b> &amp; <i>italic</i></p><div>one<br>two <span>kept</span> [@_img_pic_@]</div>")).Root;
 
             Assert.Equal(Xaml + "Section", section.Name);
@@ -28,9 +28,9 @@ namespace Player.Tests
         }
 
         [Fact]
-        public void ConvertToHtmlFragmentOfNullIsAnEmptySection()
+        public void ConvertHtmlToXamlOfNullIsAnEmptySection()
         {
-            XElement section = XDocument.Parse(Helpers.ConvertToHtmlFragment(null)).Root;
+            XElement section = XDocument.Parse(Helpers.ConvertHtmlToXaml(null)).Root;
 
             Assert.Equal(Xaml + "Section", section.Name);
             Assert.Empty(section.Elements());
