@@ -52,7 +52,7 @@ namespace Player {
         private void Window_Loaded(object sender, RoutedEventArgs e) {
             // Load app properties
             CurrentApp.RefreshTimer.Interval = new TimeSpan(0, 0, 1);
-            CurrentApp.RefreshTimer.Tick += timerOnStop_Tick;
+            CurrentApp.RefreshTimer.Tick += RefreshTimer_Tick;
             HideOverlays();
             loadingPanel.LabelText.Text = Properties.Resources.Text_LoaginExam;
 
@@ -154,16 +154,16 @@ namespace Player {
             }
         }
 
-        private void HookKeyboardInierceptor() { 
+        private void HookKeyboardInterceptor() { 
             try 
             {
-                RoutedCommand _routedCommand = new RoutedCommand();
-                _routedCommand.InputGestures.Add(new KeyGesture(Key.A, ModifierKeys.Control));
-                this.CommandBindings.Add(new CommandBinding(_routedCommand, OnAllKeysAction));
+                RoutedCommand explanationCommand = new RoutedCommand();
+                explanationCommand.InputGestures.Add(new KeyGesture(Key.A, ModifierKeys.Control));
+                this.CommandBindings.Add(new CommandBinding(explanationCommand, OnExplanationCommand));
 
-                RoutedCommand _routedCommand2 = new RoutedCommand();
-                _routedCommand2.InputGestures.Add(new KeyGesture(Key.C, ModifierKeys.Control));
-                this.CommandBindings.Add(new CommandBinding(_routedCommand2, OnCopyCommmand));
+                RoutedCommand caseStudyCommand = new RoutedCommand();
+                caseStudyCommand.InputGestures.Add(new KeyGesture(Key.C, ModifierKeys.Control));
+                this.CommandBindings.Add(new CommandBinding(caseStudyCommand, OnCaseStudyCommand));
             }
             catch (Exception) { // No success
             }
@@ -171,7 +171,7 @@ namespace Player {
         
         public void LoadExam() {
             hideLoading();
-            HookKeyboardInierceptor();
+            HookKeyboardInterceptor();
             Title = ("" != CurrentApp.LoadedTest.number.Trim() ? CurrentApp.LoadedTest.number + Helpers.DecryptString("bJfqit/F66Q=") : "") + CurrentApp.LoadedTest.name;
             if ("" != CurrentApp.LoadedTest.shortDescription) {
                 showDescription();
@@ -187,7 +187,7 @@ namespace Player {
                 Helpers.LoadRichContent(introText, CurrentApp.LoadedTest.description, null);
             } else {
                 Helpers.LoadRichContent(introText, Helpers.ConvertHtmlToXaml(CurrentApp.LoadedTest.description), DataFormats.Xaml);
-                RichTextBoxInserter(introText);
+                insertRichTextBoxImages(introText);
             }
         }
 
@@ -295,14 +295,14 @@ namespace Player {
                 question.result = "";
                 question.isMarked = false;
             }
-            loadExam(0);
+            loadQuestion(0);
             if (0 < CurrentApp.LoadedTest.timeLimitMinutes) {
                 examTimer.RemainingSeconds = CurrentApp.LoadedTest.timeLimitMinutes * 60;
                 CurrentApp.RefreshTimer.Start();
             }
         }
 
-        void timerOnStop_Tick(object sender, EventArgs e) {
+        void RefreshTimer_Tick(object sender, EventArgs e) {
             examTimer.Tick();
             if (0 >= examTimer.RemainingSeconds) {
                 HideOverlays();
@@ -372,7 +372,7 @@ namespace Player {
             loadCurrentQuestion();
         }
 
-        private void loadExam(int index) {
+        private void loadQuestion(int index) {
             CurrentApp.IsTestLoadedAndRunning = true;
             HideAnswerFeedback();
             captureCurrentQuestion();
@@ -389,7 +389,7 @@ namespace Player {
             }
             else {
                 Helpers.LoadRichContent(questionText, Helpers.ConvertHtmlToXaml(_currentQuestion.question), DataFormats.Xaml);
-                RichTextBoxInserter(questionText);
+                insertRichTextBoxImages(questionText);
             }
             questionCounter.Text = Properties.Resources.Label_QuestionFromTo_Part1 +
                 ( CurrentApp.Questions.IndexOf(_currentQuestion) + 1).ToString() +
@@ -412,7 +412,7 @@ namespace Player {
                     }
                     else {
                         Helpers.LoadRichContent(answerControl.ExplanationBox, Helpers.ConvertHtmlToXaml(ans.answer), DataFormats.Xaml);
-                        RichTextBoxInserter(answerControl.ExplanationBox);
+                        insertRichTextBoxImages(answerControl.ExplanationBox);
                     }
                     answerControl.QuestionText.Text = CurrentApp.QuestionAnswersLetters[answerPanel.Children.Count].ToString();
                     answerControl.SubmitButton.Tag = _currentQuestion;
@@ -480,7 +480,7 @@ namespace Player {
                 }
                 else {
                     Helpers.LoadRichContent(explanationPanel.NoteEditor, Helpers.ConvertHtmlToXaml(_currentQuestion.explanation), DataFormats.Xaml);
-                    RichTextBoxInserter(explanationPanel.NoteEditor);
+                    insertRichTextBoxImages(explanationPanel.NoteEditor);
                 }
             }
             else {
@@ -551,7 +551,7 @@ namespace Player {
             return strRet;
         }
 
-        private void RichTextBoxInserter(RichTextBox target) {
+        private void insertRichTextBoxImages(RichTextBox target) {
             for (int bIdx = target.Document.Blocks.Count - 1;
                  0 <= bIdx;
                  bIdx--) 
@@ -647,17 +647,17 @@ namespace Player {
             allQuestionsButton.Visibility = Visibility.Collapsed;
         }
 
-        private void checkLeft_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
-            Question testQDataItem = questionList.SelectedItem as Question;
-            if (testQDataItem == null) {
+        private void questionList_MouseDoubleClick(object sender, MouseButtonEventArgs e) {
+            Question selectedQuestion = questionList.SelectedItem as Question;
+            if (selectedQuestion == null) {
                 return;
             }
             questionListBorder.Visibility = Visibility.Collapsed;
-            int index = CurrentApp.Questions.IndexOf(testQDataItem);
-            loadExam(index);
+            int index = CurrentApp.Questions.IndexOf(selectedQuestion);
+            loadQuestion(index);
         }
 
-        private void OnAllKeysAction(object sender, RoutedEventArgs e) {
+        private void OnExplanationCommand(object sender, RoutedEventArgs e) {
             if (CurrentApp.IsTestLoadedAndRunning &&
                 questionListBorder.Visibility == Visibility.Collapsed &&
                 CurrentApp.StartMode == App.LaunchMode.Extended) {
@@ -690,7 +690,7 @@ namespace Player {
         public void QuestionSelector_SelectionChanged(object sender, RoutedEventArgs e) {
             questionListBorder.Visibility = Visibility.Collapsed;
             int index = (int)questionSelector.SelectedItem;
-            loadExam(index - 1);
+            loadQuestion(index - 1);
         }
 
         public void PauseExam(object sender, RoutedEventArgs e) {
@@ -725,11 +725,11 @@ namespace Player {
             }
         }
 
-        private void aboutPlayer_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
+        private void websiteLink_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
             System.Diagnostics.Process.Start(Helpers.DecryptString("B+tIIS6/hgtD8biNq6v0g9bEW1Yb3RqHL8cWbXk3e7Ipq+PeiZdwIw=="));
         }
 
-        private void OnCopyCommmand(object sender, RoutedEventArgs e) { 
+        private void OnCaseStudyCommand(object sender, RoutedEventArgs e) { 
             if (CurrentApp.IsTestLoadedAndRunning &&
                 questionListBorder.Visibility == Visibility.Collapsed &&
                 showCaseStudyButton.Visibility == Visibility.Visible) {
@@ -770,7 +770,7 @@ namespace Player {
             rkApp.Close();
         }
 
-        private void closeExam_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
+        private void allQuestionsButton_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
             if (questionListBorder.Visibility == Visibility.Visible) {
                 questionListBorder.Visibility = Visibility.Collapsed;
                 return;
@@ -803,12 +803,12 @@ namespace Player {
             }.ShowDialog();
         }
 
-        private void buttonBackStudent_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
+        private void buttonBack_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
             HideAnswerFeedback();
             restorePreviousQuestion();
         }
 
-        private void buttonNextStudent_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
+        private void buttonNext_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
             HideAnswerFeedback();
             restoreNextQuestion();
         }
