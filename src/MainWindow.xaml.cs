@@ -182,7 +182,7 @@ namespace Player {
         }
 
         private void showDescription() {
-            explanationBorder.Visibility = Visibility.Visible;
+            descriptionBorder.Visibility = Visibility.Visible;
             if (CurrentApp.LoadedTest.testType == TestType.Practice) {
                 Helpers.LoadRichContent(introText, CurrentApp.LoadedTest.description, null);
             } else {
@@ -192,7 +192,7 @@ namespace Player {
         }
 
         private void hideDescription() {
-            explanationBorder.Visibility = Visibility.Collapsed;
+            descriptionBorder.Visibility = Visibility.Collapsed;
         }
 
         private void hideExamList() {
@@ -321,14 +321,14 @@ namespace Player {
                     foreach (AnswerToggleControl answerCtrl in answerPanel.Children) {
                         bool? valueChecked = answerCtrl.AnswerCheckBox.IsChecked;
                         if (valueChecked.Value) {
-                            _currentQuestion.userAnswer += answerCtrl.QuestionText.Text;
+                            _currentQuestion.userAnswer += answerCtrl.LetterText.Text;
                         }
                     }
                 }
                 if (_currentQuestion.type == QuestionType.MultipleChoice) {
                     foreach (AnswerToggleControl answerCtrl in answerPanel.Children) {
                         if (answerCtrl.AnswerRadioButton.IsChecked.Value) {
-                            _currentQuestion.userAnswer = answerCtrl.QuestionText.Text;
+                            _currentQuestion.userAnswer = answerCtrl.LetterText.Text;
                         }
                     }
                 }
@@ -408,16 +408,16 @@ namespace Player {
                     answerControl.Tag = ans;
                     answerControl.clear();
                     if (CurrentApp.LoadedTest.testType == TestType.Practice) {
-                        Helpers.LoadRichContent(answerControl.ExplanationBox, ans.answer, null);
+                        Helpers.LoadRichContent(answerControl.AnswerBox, ans.answer, null);
                     }
                     else {
-                        Helpers.LoadRichContent(answerControl.ExplanationBox, Helpers.ConvertHtmlToXaml(ans.answer), DataFormats.Xaml);
-                        insertRichTextBoxImages(answerControl.ExplanationBox);
+                        Helpers.LoadRichContent(answerControl.AnswerBox, Helpers.ConvertHtmlToXaml(ans.answer), DataFormats.Xaml);
+                        insertRichTextBoxImages(answerControl.AnswerBox);
                     }
-                    answerControl.QuestionText.Text = CurrentApp.QuestionAnswersLetters[answerPanel.Children.Count].ToString();
+                    answerControl.LetterText.Text = CurrentApp.QuestionAnswersLetters[answerPanel.Children.Count].ToString();
                     answerControl.SubmitButton.Tag = _currentQuestion;
                     if (_currentQuestion.type == QuestionType.SingleChoice) {
-                        if (-1 < _currentQuestion.userAnswer.IndexOf(answerControl.QuestionText.Text)) {
+                        if (-1 < _currentQuestion.userAnswer.IndexOf(answerControl.LetterText.Text)) {
                             answerControl.AnswerCheckBox.IsChecked = true;
                         } else {
                             answerControl.AnswerCheckBox.IsChecked = false;
@@ -426,7 +426,7 @@ namespace Player {
                         answerControl.AnswerCheckBox.Visibility = Visibility.Visible;
                     }
                     else {
-                        if (-1 < _currentQuestion.userAnswer.IndexOf(answerControl.QuestionText.Text)) {
+                        if (-1 < _currentQuestion.userAnswer.IndexOf(answerControl.LetterText.Text)) {
                             answerControl.AnswerRadioButton.IsChecked = true;
                         }
                         answerControl.AnswerCheckBox.Visibility = Visibility.Collapsed;
@@ -667,11 +667,11 @@ namespace Player {
                 }
                 HideOverlays();
                 foreach (AnswerToggleControl answerControl in answerPanel.Children) {
-                    if (-1 < _currentQuestion.rightAnswers.IndexOf(answerControl.QuestionText.Text)) {
-                        answerControl.TopBorder.Visibility = Visibility.Visible;
+                    if (-1 < _currentQuestion.rightAnswers.IndexOf(answerControl.LetterText.Text)) {
+                        answerControl.RightAnswerBorder.Visibility = Visibility.Visible;
                     }
                     else {
-                        answerControl.BottomBorder.Visibility = Visibility.Visible;
+                        answerControl.WrongAnswerBorder.Visibility = Visibility.Visible;
                     }
                 }
                 explanationPanel.Tag = this;
@@ -681,8 +681,8 @@ namespace Player {
 
         public void HideAnswerFeedback() {
             foreach (AnswerToggleControl answerControl in answerPanel.Children) {
-                answerControl.TopBorder.Visibility = Visibility.Collapsed;
-                answerControl.BottomBorder.Visibility = Visibility.Collapsed;
+                answerControl.RightAnswerBorder.Visibility = Visibility.Collapsed;
+                answerControl.WrongAnswerBorder.Visibility = Visibility.Collapsed;
             }
             explanationPanel.Visibility = Visibility.Collapsed;
         }
@@ -707,7 +707,7 @@ namespace Player {
         }
 
         private void continueButton_Click(object sender, RoutedEventArgs e) {
-            explanationBorder.Visibility = Visibility.Collapsed;
+            descriptionBorder.Visibility = Visibility.Collapsed;
             showExamList();
         }
 
