@@ -32,8 +32,8 @@ public partial class ExamSelectionControl : UserControl {
      }
 
      /// <summary>
-     /// Start picks examination mode with a right margin of 30; Cancel picks learning mode with
-     /// 120. Both then gather questions the same way.
+     /// Start picks examination mode with a right margin of 30; Start learning picks learning
+     /// mode with 120. Both then gather questions the same way.
      /// </summary>
      private void StartButton_Click(object sender, RoutedEventArgs e) {
           MainWindow mainWindow = CurrentApp.MainWindow as MainWindow;
@@ -42,7 +42,7 @@ public partial class ExamSelectionControl : UserControl {
           PrepareQuestions();
      }
 
-     private void CancelButton_Click(object sender, RoutedEventArgs e) {
+     private void StartLearningButton_Click(object sender, RoutedEventArgs e) {
           MainWindow mainWindow = CurrentApp.MainWindow as MainWindow;
           mainWindow.caseStudyPanel.Margin = new Thickness(50, 50, 120, 14);
           CurrentApp.StartMode = App.LaunchMode.Extended;
