@@ -54,7 +54,7 @@ namespace Player {
             CurrentApp.RefreshTimer.Interval = new TimeSpan(0, 0, 1);
             CurrentApp.RefreshTimer.Tick += RefreshTimer_Tick;
             HideOverlays();
-            loadingPanel.LabelText.Text = Properties.Resources.Text_LoaginExam;
+            loadingPanel.LabelText.Text = Properties.Resources.Text_LoadingExam;
 
             showLoading();
 
