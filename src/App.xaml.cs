@@ -52,12 +52,12 @@ namespace Player
                 objSystemInfo.RootNode.Parent = innerNode;
                 if (e.Exception.InnerException.InnerException != null)
                 {
-                    KeyValueNode r = new KeyValueNode() { Value = e.Exception.InnerException.InnerException.Message, Name = e.Exception.InnerException.InnerException.StackTrace };
-                    innerNode.Parent = r;
+                    KeyValueNode secondInnerNode = new KeyValueNode() { Value = e.Exception.InnerException.InnerException.Message, Name = e.Exception.InnerException.InnerException.StackTrace };
+                    innerNode.Parent = secondInnerNode;
                     if (e.Exception.InnerException.InnerException.InnerException != null)
                     {
                         KeyValueNode deepestNode = new KeyValueNode() { Value = e.Exception.InnerException.InnerException.InnerException.Message, Name = e.Exception.InnerException.InnerException.InnerException.StackTrace };
-                        r.Parent = deepestNode;
+                        secondInnerNode.Parent = deepestNode;
                     }
                 }
             }
