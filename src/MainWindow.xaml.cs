@@ -319,8 +319,7 @@ namespace Player {
                 _currentQuestion.userAnswer = "";
                 if (_currentQuestion.type == QuestionType.SingleChoice) {
                     foreach (AnswerToggleControl answerCtrl in answerPanel.Children) {
-                        bool? valueChecked = answerCtrl.AnswerCheckBox.IsChecked;
-                        if (valueChecked.Value) {
+                        if (answerCtrl.AnswerCheckBox.IsChecked.Value) {
                             _currentQuestion.userAnswer += answerCtrl.LetterText.Text;
                         }
                     }
