@@ -11,9 +11,9 @@ public partial class NotePanel : UserControl {
      }
 
      /// <summary>
-     /// Tag has to hold the MainWindow. Any other value makes Save do nothing.
+     /// Tag has to hold the MainWindow. Any other value makes Close do nothing.
      /// </summary>
-     private void SaveButton_Click(object sender, RoutedEventArgs e) {
+     private void CloseButton_Click(object sender, RoutedEventArgs e) {
           MainWindow mainWindow = Tag as MainWindow;
           if (mainWindow != null) {
                mainWindow.HideAnswerFeedback();
